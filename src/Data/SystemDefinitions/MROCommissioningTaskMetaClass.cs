@@ -1,0 +1,68 @@
+using System;
+using System.Collections.Generic;
+using CYVIVEX.Kernel;
+using CYVIVEX.Language;
+using CYVIVEX.MRO;
+
+namespace CYVIVEX.Data.SystemDefinitions
+{
+    /// <summary>
+    /// Metaclass for commissioning tasks, placed under the task metaclass passed in.
+    /// </summary>
+    public class MROCommissioningTaskMetaClass : SystemDesignMetaClass
+    {
+        public static System.Guid UID = System.Guid.Parse(@"8160403D-135E-469D-87FF-FA54ADBB4E13");
+        public static System.Guid MROCLS_MRO_COMMISSIONING_TASK_UID = System.Guid.Parse(@"00003532-9998-4AD7-8C12-2C448881805B");
+
+        const string NAME = "COMMISSIONING_TASK";
+        const string NAMESPACE = "System.MRO.Commissioning";
+        const string DESCRIPTION = "MRO commissioning tasks";
+
+        #region Constructor
+        private MROTaskMetaClass _parent = null;
+
+        public MROCommissioningTaskMetaClass(CYVIVEXEnvironment environment, MROTaskMetaClass parent)
+        {
+            InitUidAndEnvironment(UID, environment);
+            InitStrings(NAME, NAMESPACE, DESCRIPTION);
+            _parent = parent;
+            SetModuleId(GuidUtility.MRO_MODULE_UID);
+
+            // Only the not-applicable property is declared here; everything else comes from the
+            // parent task class.
+            List<Guid> propsNotInherited = new List<Guid>();
+            propsNotInherited.Add(MROMetaProperties.PROPERTY_UID_NOTAPPLICABLE);
+            DefineMetaProperties(propsNotInherited);
+
+            // This classification UID is public and static, so other code can look up
+            // commissioning tasks by it.
+            List<Guid> classifications = new List<Guid>
+            {
+                MROCLS_MRO_COMMISSIONING_TASK_UID,
+            };
+            DefineClassifications(classifications);
+
+        }
+        #endregion
+
+        public override MetaClass Inheritance
+        {
+            get { return _parent; }
+            // The parent is fixed by the constructor; assigning it always throws.
+            set { throw new NotImplementedException(); }
+        }
+
+        public override MetaClassTypes ClassType
+        {
+            get
+            {
+                return (MetaClassTypes.MRO);
+            }
+            // Assignments are ignored, so ClassType always reports MRO.
+            set
+            {
+            }
+        }
+
+    }
+}
