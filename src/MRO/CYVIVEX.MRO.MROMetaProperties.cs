@@ -1,8 +1,6 @@
 using System;
 using CYVIVEX.Kernel;
-using Values = CYVIVEX.Kernel.PropertyValues;
 using Classes = CYVIVEX.Kernel.SystemObjects;
-using Guids = CYVIVEX.Kernel.StaticGuids;
 using Strings = CYVIVEX.Kernel.SystemStrings;
 
 namespace CYVIVEX.MRO

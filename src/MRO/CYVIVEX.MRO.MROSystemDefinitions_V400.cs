@@ -6,9 +6,7 @@ using CYVIVEX.Kernel;
 using CYVIVEX.MRO.Commissioning;
 using CYVIVEX.MRO.Classification;
 using Classes = CYVIVEX.Kernel.SystemObjects;
-using Values = CYVIVEX.Kernel.PropertyValues;
 using Strings = CYVIVEX.Kernel.SystemStrings;
-using Guids = CYVIVEX.Kernel.StaticGuids;
 
 namespace CYVIVEX.MRO
 {

@@ -82,9 +82,29 @@ namespace CYVIVEX.MRO
             }
         }
 
+        /// <summary>
+        /// Updates the state of every item and its siblings as a save with a changed VALUE does, and
+        /// returns the unsaved items, so they can be saved in one pass.
+        /// </summary>
         public static CYVIVEX.Kernel.CYVIVEXClassList<CYVIVEX.Kernel.BaseClass> PostProcessTasks(System.Collections.Generic.List<IGroupedTask> items)
         {
-            return new CYVIVEX.Kernel.CYVIVEXClassList<CYVIVEX.Kernel.BaseClass>();
+            CYVIVEX.Kernel.CYVIVEXClassList<CYVIVEX.Kernel.BaseClass> classList = new CYVIVEX.Kernel.CYVIVEXClassList<CYVIVEX.Kernel.BaseClass>();
+
+            if (items != null && items.Count > 0)
+            {
+                foreach (IGroupedTask item in items)
+                {
+                    Instance().CalcStateAndSyncWithSiblings(item, Instance().GetSiblings(item));
+
+                    CYVIVEX.Kernel.BaseClass itemAsBaseClass = item as CYVIVEX.Kernel.BaseClass;
+                    if (itemAsBaseClass != null && !itemAsBaseClass.IsSaved())
+                    {
+                        classList.Add(itemAsBaseClass);
+                    }
+                }
+            }
+
+            return classList;
         }
 
         /// <summary>

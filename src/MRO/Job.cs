@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using CYVIVEX.Content;
 using CYVIVEX.Kernel;
 using CYVIVEX.Kernel.Attributes;
-using CYVIVEX.Tools;
 
 namespace CYVIVEX.MRO
 {

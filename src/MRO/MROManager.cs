@@ -419,7 +419,7 @@ namespace CYVIVEX.MRO
 
                 foreach (var owner in changedTaskOwnerLinks)
                 {
-                    classList.AddRangeUnique(TaskManager.GetInstance().RefreshOwner(owner).OfType<BaseClass>());
+                    classList.AddRangeUnique(TaskManager.GetInstance().RefreshOwner(owner as ITaskOwner).OfType<BaseClass>());
 
                     if (owner is IProjectInformation)
                     {

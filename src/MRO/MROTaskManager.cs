@@ -50,7 +50,7 @@ namespace CYVIVEX.MRO
 
         /// <summary>
         /// If the task is already N/A, only the timestamp is renewed when one is given. Otherwise
-        /// the value is written as -1 and validated with vts or the current time. Returns false
+        /// the value is written as null and validated with vts or the current time. Returns false
         /// only when there is no task or value property.
         /// </summary>
         public virtual bool SetValueToNA(ITask task, System.Nullable<System.DateTime> vts)
@@ -65,7 +65,7 @@ namespace CYVIVEX.MRO
                 }
                 else
                 {
-                    property.SetValue(-1);
+                    property.SetValue(null);
                     var timestamp = vts != null ? vts.Value : System.DateTime.Now;
                     property.SetValidationTimestamp(timestamp, null);
                     return true;

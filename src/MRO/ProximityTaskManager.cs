@@ -2,7 +2,6 @@ using System;
 using CYVIVEX.Content;
 using CYVIVEX.Kernel;
 using CYVIVEX.Kernel.Classification;
-using CYVIVEX.Kernel.Extensions;
 using CYVIVEX.MRO.Utilities;
 
 namespace CYVIVEX.MRO

@@ -8,9 +8,6 @@ using System.Collections.Concurrent;
 using CYVIVEX.Service;
 using CYVIVEX.Injection;
 using System.Threading.Tasks;
-using CYVIVEX.Kernel.AccessManagement;
-using CYVIVEX.Kernel.Utilities;
-using CYVIVEX.Service.Utilities;
 using CYVIVEX.MRO;
 using CYVIVEX.MRO.Utilities;
 
