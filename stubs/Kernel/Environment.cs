@@ -86,8 +86,8 @@ namespace CYVIVEX
         {
             foreach (ISystemDefinitions definitions in provider.Definitions)
             {
-                IEnumerable<BaseClass> items = definitions.DefineSystemMetaProperties(this).Cast<BaseClass>()
-                    .Concat(definitions.DefineSystemClassifications(this))
+                IEnumerable<BaseClass> items = definitions.DefineSystemMetaProperties(this)
+                    .Concat<BaseClass>(definitions.DefineSystemClassifications(this))
                     .Concat(definitions.DefineSystemMetaClasses(this))
                     .Concat(definitions.DefineSystemSelectiveLists(this));
                 foreach (BaseClass item in items)
