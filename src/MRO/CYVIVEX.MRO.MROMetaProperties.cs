@@ -81,8 +81,8 @@ namespace CYVIVEX.MRO
         /// </summary>
         public static CYVIVEXClassList<MetaProperty> DefineSystemMetaProperties(CYVIVEXEnvironment environment)
         {
-            // Fetched once and shared by every property that is given a meta attribute; the
-            // weight, date, progress and technical status properties are left without one.
+            // Fetched once and shared by every property that is given a meta attribute; the state,
+            // weight, task owner, date, progress and technical status properties are left without one.
             MetaClass metaAttribute = environment.GetSystemMetaClass(SystemObjects.SYSCLS_METAATTRIBUTE);
             CYVIVEXClassList<MetaProperty> metaProperties = new CYVIVEXClassList<MetaProperty>();
 
