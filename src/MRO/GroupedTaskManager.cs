@@ -244,16 +244,14 @@ namespace CYVIVEX.MRO
                 MROTaskManager taskManager = MROManager.Instance(task) as MROTaskManager;
                 if (taskManager != null)
                 {
-                    System.Collections.Generic.List<IGroupedTask> taskGroup = GetSiblings(task);
-
                     double valueSum = taskManager.GetProgress(task);
 
                     foreach (IGroupedTask neighbour in GetSiblings(task))
                     {
-                        MROTaskManager neigbourManager = MROManager.Instance(neighbour) as MROTaskManager;
-                        if (neigbourManager != null)
+                        MROTaskManager neighbourManager = MROManager.Instance(neighbour) as MROTaskManager;
+                        if (neighbourManager != null)
                         {
-                            valueSum += neigbourManager.GetProgress(neighbour);
+                            valueSum += neighbourManager.GetProgress(neighbour);
                         }
                     }
 

@@ -301,7 +301,7 @@ namespace CYVIVEX.MRO
         }
 
 
-        #region IMAKogAssignee Members
+        #region Task children
 
         /// <summary>
         /// Never returns null; it returns an empty list when nothing refers to this owner, and

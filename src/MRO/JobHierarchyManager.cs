@@ -32,29 +32,29 @@ namespace CYVIVEX.MRO
                 if (owner is ITaskOwner)
                 {
                     //Collect Children
-                    List<ITaskChild> tmpChildren = new List<ITaskChild>();
+                    List<ITaskChild> children = new List<ITaskChild>();
                     // Direct task children and registered content children are merged, with
                     // duplicates skipped by Contains.
-                    IEnumerable<ITaskChild> tmpTaskChildren = (owner as ITaskOwner).TaskChildren();
-                    if (tmpTaskChildren != null)
-                        tmpChildren.AddRange(tmpTaskChildren);
+                    IEnumerable<ITaskChild> taskChildren = (owner as ITaskOwner).TaskChildren();
+                    if (taskChildren != null)
+                        children.AddRange(taskChildren);
 
                     //Relationship children
-                    if (owner is ContentClass tmpCC)
+                    if (owner is ContentClass ownerContent)
                     {
-                        CYVIVEXClassList<ContentClass> tmpChildContent = tmpCC.RegisteredChildren();
-                        if (tmpChildContent != null)
+                        CYVIVEXClassList<ContentClass> registeredChildren = ownerContent.RegisteredChildren();
+                        if (registeredChildren != null)
                         {
-                            foreach (var child in tmpChildContent)
+                            foreach (var child in registeredChildren)
                             {
-                                if (child is ITaskChild && !tmpChildren.Contains(child as ITaskChild))
-                                    tmpChildren.Add(child as ITaskChild);
+                                if (child is ITaskChild && !children.Contains(child as ITaskChild))
+                                    children.Add(child as ITaskChild);
                             }
                         }
                     }
 
                     //Recalculate
-                    Recalculate(owner, tmpChildren);
+                    Recalculate(owner, children);
 
                     // Parents are only revisited when this owner's relevant data actually changed,
                     // which stops propagation early; a cycle in owner links would recurse without
@@ -89,8 +89,8 @@ namespace CYVIVEX.MRO
             if (child == null || child.IsDeleted || child is IOptional)
                 return false;
 
-            if ((child as IJob).TryGetValue(NameUtility.ACTIVE, out bool tmpActive))
-                return tmpActive;
+            if (child.TryGetValue(NameUtility.ACTIVE, out bool active))
+                return active;
             return true;
         } 
         #endregion

@@ -245,11 +245,11 @@ namespace CYVIVEX.MRO
         {
             if (task != null && task is IConfigurableTask)
             {
-                string value_property_name = (task as IConfigurableTask).GetValuePropertyName();
+                string valuePropertyName = (task as IConfigurableTask).GetValuePropertyName();
 
-                if (!String.IsNullOrEmpty(value_property_name))
+                if (!String.IsNullOrEmpty(valuePropertyName))
                 {
-                    return value_property_name;
+                    return valuePropertyName;
                 }
             }
             return NameUtility.VALUE;
@@ -317,12 +317,12 @@ namespace CYVIVEX.MRO
 
                     if (owners != null)
                     {
-                        foreach (ITaskOwner ownerX in owners)
+                        foreach (ITaskOwner alternativeOwner in owners)
                         {
-                            if (ownerX != null && !taskOwners.Contains(ownerX))
+                            if (alternativeOwner != null && !taskOwners.Contains(alternativeOwner))
                             {
 
-                                taskOwners.Add(ownerX);
+                                taskOwners.Add(alternativeOwner);
                             }
                         }
                     }
@@ -391,7 +391,7 @@ namespace CYVIVEX.MRO
         /// Batch form of OnPrepareForSave: registers every item first and then refreshes each
         /// distinct owner once. Owners are always refreshed, with no change detection.
         /// </summary>
-        public static CYVIVEXClassList<BaseClass> PostProcessTasks(System.Collections.Generic.List<ITaskChild> items)
+        public static CYVIVEXClassList<BaseClass> PostProcessTasks(List<ITaskChild> items)
         {
             CYVIVEXClassList<BaseClass> classList = new CYVIVEXClassList<BaseClass>();
 
@@ -406,12 +406,12 @@ namespace CYVIVEX.MRO
                     {
                         if (owner is ContentClass && item is ContentClass)
                         {
-                            ContentClass ownerX = ((ContentClass)owner);
-                            ownerX.RegisterAsChild(item as ContentClass);
+                            ContentClass ownerContent = (ContentClass)owner;
+                            ownerContent.RegisterAsChild(item as ContentClass);
 
-                            if (!changedTaskOwnerLinks.Contains(ownerX))
+                            if (!changedTaskOwnerLinks.Contains(ownerContent))
                             {
-                                changedTaskOwnerLinks.Add(ownerX);
+                                changedTaskOwnerLinks.Add(ownerContent);
                             }
                         }
                     }

@@ -42,13 +42,13 @@ namespace CYVIVEX.MRO
         {
             if (priorityIndex == 0)
             {
-                string temp = this.Description;
-                if (string.IsNullOrEmpty(temp))
+                string displayString = this.Description;
+                if (string.IsNullOrEmpty(displayString))
                 {
-                    temp = this.Name;
+                    displayString = this.Name;
                 }
-                if (!string.IsNullOrEmpty(temp))
-                    return temp;
+                if (!string.IsNullOrEmpty(displayString))
+                    return displayString;
             }
             return base.DisplayStringItem(priorityIndex);
         }

@@ -52,9 +52,9 @@ namespace CYVIVEX.MRO.Classification
         {
             string fullTypePath = "CYVIVEX.MRO.ITaskOwner";
 
-            string otherString = base.InheritanceString(prefix);
+            string baseInheritance = base.InheritanceString(prefix);
 
-            return string.IsNullOrEmpty(otherString) ? fullTypePath : otherString + ", " + fullTypePath;
+            return string.IsNullOrEmpty(baseInheritance) ? fullTypePath : baseInheritance + ", " + fullTypePath;
         }
     }
 }
