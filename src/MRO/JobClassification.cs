@@ -1,8 +1,6 @@
 using System;
 using System.Collections.Generic;
-using CYVIVEX.Kernel;
 using CYVIVEX.Kernel.Classification;
-using CYVIVEX.MRO.Classification;
 
 namespace CYVIVEX.MRO
 {

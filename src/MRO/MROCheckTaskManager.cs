@@ -1,7 +1,6 @@
 namespace CYVIVEX.MRO
 {
     using CYVIVEX.Content;
-    using CYVIVEX.Kernel;
 
     public class MROCheckTaskManager : MROTaskManager
     {

@@ -1,7 +1,5 @@
 using System;
 using CYVIVEX.Kernel;
-using Classes = CYVIVEX.Kernel.SystemObjects;
-using Strings = CYVIVEX.Kernel.SystemStrings;
 
 namespace CYVIVEX.MRO
 {

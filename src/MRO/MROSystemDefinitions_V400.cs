@@ -1,11 +1,9 @@
 using System;
-using CYVIVEX.Content;
 using CYVIVEX.Data;
 using CYVIVEX.Data.SystemDefinitions;
 using CYVIVEX.Kernel;
 using CYVIVEX.MRO.Commissioning;
 using CYVIVEX.MRO.Classification;
-using Classes = CYVIVEX.Kernel.SystemObjects;
 using Strings = CYVIVEX.Kernel.SystemStrings;
 
 namespace CYVIVEX.MRO

@@ -1,7 +1,6 @@
 namespace CYVIVEX.MRO
 {
     using System.Collections.Generic;
-    using CYVIVEX.Content;
     using CYVIVEX.Kernel;
 
     public class MROTaskManager : MROManager

@@ -3,7 +3,6 @@ namespace CYVIVEX.MRO
     using System;
     using System.Collections.Generic;
     using System.Linq;
-    using CYVIVEX.Kernel;
 
 
     /// <summary>

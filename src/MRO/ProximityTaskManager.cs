@@ -1,7 +1,5 @@
 using System;
 using CYVIVEX.Content;
-using CYVIVEX.Kernel;
-using CYVIVEX.Kernel.Classification;
 using CYVIVEX.MRO.Utilities;
 
 namespace CYVIVEX.MRO

@@ -1,5 +1,3 @@
-using CYVIVEX.Kernel;
-
 using CYVIVEX.MRO.Reflection;
 
 namespace CYVIVEX.MRO

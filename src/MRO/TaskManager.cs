@@ -1,7 +1,5 @@
 using System.Collections.Generic;
 using System.Linq;
-using CYVIVEX.Kernel;
-using CYVIVEX.MRO.Utilities;
 
 namespace CYVIVEX.MRO
 {

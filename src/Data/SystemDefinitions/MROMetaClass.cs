@@ -1,6 +1,5 @@
 using System;
 using CYVIVEX.Kernel;
-using CYVIVEX.Language;
 using CYVIVEX.MRO;
 
 namespace CYVIVEX.Data.SystemDefinitions

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using CYVIVEX.Kernel;
-using CYVIVEX.Language;
 using CYVIVEX.MRO;
 
 namespace CYVIVEX.Data.SystemDefinitions

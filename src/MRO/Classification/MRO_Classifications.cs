@@ -1,15 +1,8 @@
 using System;
 using System.Collections.Generic;
-using System.Linq;
-using CYVIVEX.Content;
 using CYVIVEX.Kernel;
 using CYVIVEX.Kernel.Classification;
-using System.Collections.Concurrent;
 using CYVIVEX.Service;
-using CYVIVEX.Injection;
-using System.Threading.Tasks;
-using CYVIVEX.MRO;
-using CYVIVEX.MRO.Utilities;
 
 namespace CYVIVEX.MRO.Classification
 {

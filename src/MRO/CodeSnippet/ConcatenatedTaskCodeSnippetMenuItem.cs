@@ -1,7 +1,4 @@
-using System.Collections.Generic;
 using System.Text;
-
-using CYVIVEX.Injection;
 
 namespace CYVIVEX.MRO.CodeSnippet
 {

@@ -1,7 +1,5 @@
 using System.Text;
 
-using CYVIVEX.Injection;
-
 namespace CYVIVEX.MRO.CodeSnippet
 {
     /// <summary>
