@@ -1,6 +1,8 @@
 namespace CYVIVEX.MRO
 {
+    using System.Collections.Generic;
     using System.Linq;
+    using CYVIVEX.Kernel;
 
     /// <summary>
     /// Handles tasks in a group where only GROUP_LIMIT of the members need to be done. Progress and
@@ -61,7 +63,7 @@ namespace CYVIVEX.MRO
         /// Reacts to changes of GROUP_LIMIT and VALUE only. An invalid limit is reset to 0 before
         /// it is copied to all siblings.
         /// </summary>
-        public virtual void OnPrepareForSave(IGroupedTask task, CYVIVEX.Kernel.ObjectUpdatedEventArgs e)
+        public virtual void OnPrepareForSave(IGroupedTask task, ObjectUpdatedEventArgs e)
         {
             if (task != null)
             {
@@ -76,7 +78,7 @@ namespace CYVIVEX.MRO
 
                 if (e.ChangedProperties.Contains("VALUE"))
                 {
-                    System.Collections.Generic.List<IGroupedTask> siblings = GetSiblings(task);
+                    List<IGroupedTask> siblings = GetSiblings(task);
                     CalcStateAndSyncWithSiblings(task, siblings);
                 }
             }
@@ -86,9 +88,9 @@ namespace CYVIVEX.MRO
         /// Updates the state of every item and its siblings as a save with a changed VALUE does, and
         /// returns the unsaved items, so they can be saved in one pass.
         /// </summary>
-        public static CYVIVEX.Kernel.CYVIVEXClassList<CYVIVEX.Kernel.BaseClass> PostProcessTasks(System.Collections.Generic.List<IGroupedTask> items)
+        public static CYVIVEXClassList<BaseClass> PostProcessTasks(List<IGroupedTask> items)
         {
-            CYVIVEX.Kernel.CYVIVEXClassList<CYVIVEX.Kernel.BaseClass> classList = new CYVIVEX.Kernel.CYVIVEXClassList<CYVIVEX.Kernel.BaseClass>();
+            CYVIVEXClassList<BaseClass> classList = new CYVIVEXClassList<BaseClass>();
 
             if (items != null && items.Count > 0)
             {
@@ -96,7 +98,7 @@ namespace CYVIVEX.MRO
                 {
                     Instance().CalcStateAndSyncWithSiblings(item, Instance().GetSiblings(item));
 
-                    CYVIVEX.Kernel.BaseClass itemAsBaseClass = item as CYVIVEX.Kernel.BaseClass;
+                    BaseClass itemAsBaseClass = item as BaseClass;
                     if (itemAsBaseClass != null && !itemAsBaseClass.IsSaved())
                     {
                         classList.Add(itemAsBaseClass);
@@ -123,15 +125,15 @@ namespace CYVIVEX.MRO
         /// Returns the other group members without the task itself or duplicates, keyed by UID. Any
         /// exception from Siblings() gives an empty list.
         /// </summary>
-        public System.Collections.Generic.List<IGroupedTask> GetSiblings(IGroupedTask task)
+        public List<IGroupedTask> GetSiblings(IGroupedTask task)
         {
-            System.Collections.Generic.List<IGroupedTask> siblingList = new System.Collections.Generic.List<IGroupedTask>();
+            List<IGroupedTask> siblingList = new List<IGroupedTask>();
             if (task != null)
             {
-                System.Collections.Generic.List<System.Guid> listOfProcessedSiblings = new System.Collections.Generic.List<System.Guid>();
+                List<System.Guid> listOfProcessedSiblings = new List<System.Guid>();
                 listOfProcessedSiblings.Add(task.UID);
 
-                System.Collections.Generic.IEnumerable<IGroupedTask> siblings = null;
+                IEnumerable<IGroupedTask> siblings = null;
                 try
                 {
                     siblings = task.Siblings();
@@ -177,7 +179,7 @@ namespace CYVIVEX.MRO
         {
             if (parent != null && child != null)
             {
-                CYVIVEX.Kernel.BaseClass childAsBaseClass = child as CYVIVEX.Kernel.BaseClass;
+                BaseClass childAsBaseClass = child as BaseClass;
                 if (childAsBaseClass != null && !childAsBaseClass.IsSaved())
                 {
                     parent.AddToUnsavedChildren(childAsBaseClass);
@@ -266,7 +268,7 @@ namespace CYVIVEX.MRO
         /// A finished task may mark the rest of the group as not necessary. An open task is itself
         /// not necessary when the finished siblings already reach the limit.
         /// </summary>
-        void CalcStateAndSyncWithSiblings(IGroupedTask task, System.Collections.Generic.List<IGroupedTask> siblings)
+        void CalcStateAndSyncWithSiblings(IGroupedTask task, List<IGroupedTask> siblings)
         {
             if (task != null && siblings != null)
             {
@@ -288,7 +290,7 @@ namespace CYVIVEX.MRO
             }
         }
 
-        void SyncOpeningToSiblings(IGroupedTask task, System.Collections.Generic.List<IGroupedTask> siblings, out bool notNecessary)
+        void SyncOpeningToSiblings(IGroupedTask task, List<IGroupedTask> siblings, out bool notNecessary)
         {
             notNecessary = false;
             int count = 0;
@@ -324,7 +326,7 @@ namespace CYVIVEX.MRO
             }
         }
 
-        void SyncFinishingToSiblings(IGroupedTask task, System.Collections.Generic.List<IGroupedTask> siblings)
+        void SyncFinishingToSiblings(IGroupedTask task, List<IGroupedTask> siblings)
         {
             // Starts at 1 to count the task itself, which the caller has found finished.
             int count = 1;

@@ -242,7 +242,7 @@ namespace CYVIVEX.MRO
         /// <summary>
         /// Returns a single root menu item that holds all MRO code snippets.
         /// </summary>
-        public virtual CYVIVEX.Injection.ICodeSnippetMenuItem[] GetMenuItems()
+        public virtual ICodeSnippetMenuItem[] GetMenuItems()
         {
             List<ICodeSnippetMenuItem> result = new List<ICodeSnippetMenuItem>();
             result.Add(CodeSnippet.MROCodeSnippetMenuItem.AssembleMenuItems());

@@ -51,7 +51,7 @@ namespace CYVIVEX.MRO
             return classList;
         }
 
-        public virtual void OnPrepareForSave(ITaskChild taskItem, CYVIVEX.Kernel.ObjectUpdatedEventArgs e)
+        public virtual void OnPrepareForSave(ITaskChild taskItem, ObjectUpdatedEventArgs e)
         {
             UpdateSequentialState(taskItem as IConcatenatedTask);
         }

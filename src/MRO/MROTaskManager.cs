@@ -14,7 +14,7 @@ namespace CYVIVEX.MRO
         /// <summary>
         /// Tasks themselves are never locked. Work-package locking lives in MROWorkpackageManager.
         /// </summary>
-        public override bool IsLocked(IJob job, System.Nullable<System.DateTime> timeStamp = null)
+        public override bool IsLocked(IJob job, System.DateTime? timeStamp = null)
         {
             if (job is ITask == false)
             {
@@ -52,7 +52,7 @@ namespace CYVIVEX.MRO
         /// the value is written as null and validated with vts or the current time. Returns false
         /// only when there is no task or value property.
         /// </summary>
-        public virtual bool SetValueToNA(ITask task, System.Nullable<System.DateTime> vts)
+        public virtual bool SetValueToNA(ITask task, System.DateTime? vts)
         {
             BaseProperty property;
             if (task != null && TryGetValueProperty(task, out property))

@@ -10,7 +10,7 @@ namespace CYVIVEX.MRO
         /// Locks only when the package is past open, a timestamp is given, and the ORGA_STATUS
         /// validation is older than it. A missing timestamp on either side means not locked.
         /// </summary>
-        public override bool IsLocked(IJob job, System.Nullable<System.DateTime> timeStamp)
+        public override bool IsLocked(IJob job, System.DateTime? timeStamp)
         {
             // Wenn ein Arbeitspaket geöffnet ist und die TimeStamp gültig ist, sollten die ausstehenden Updates des TaskOwners vom Server abgewiesen werden
             if (job is IWorkPackage == false)

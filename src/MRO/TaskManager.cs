@@ -6,7 +6,7 @@ namespace CYVIVEX.MRO
     /// <summary>
     /// Recomputes the aggregate weight, progress and status of a task owner from its child tasks.
     /// </summary>
-    public class TaskManager : MRO.JobHierarchyManager<ITaskOwner>
+    public class TaskManager : JobHierarchyManager<ITaskOwner>
     {
         private static TaskManager m_instance;
         private TaskManager()

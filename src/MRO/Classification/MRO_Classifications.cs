@@ -22,7 +22,7 @@ namespace CYVIVEX.MRO.Classification
         /// The parent is fixed to the kernel task classification, and any attempt to set it throws.
         /// The same pattern is used by the other Inheritance overrides in this file.
         /// </summary>
-        public override CYVIVEX.Kernel.MetaClass Inheritance
+        public override MetaClass Inheritance
         {
             get
             {
@@ -71,7 +71,7 @@ namespace CYVIVEX.MRO.Classification
                 });
         }
 
-        public override CYVIVEX.Kernel.MetaClass Inheritance
+        public override MetaClass Inheritance
         {
             get
             {
@@ -111,7 +111,7 @@ namespace CYVIVEX.MRO.Classification
             CodedDescription = "Commissioning Workpackage classification object";
         }
 
-        public override CYVIVEX.Kernel.MetaClass Inheritance
+        public override MetaClass Inheritance
         {
             get
             {
@@ -143,7 +143,7 @@ namespace CYVIVEX.MRO.Classification
             return propertyIDs;
         }
 
-        public override CYVIVEX.Kernel.MetaClass Inheritance
+        public override MetaClass Inheritance
         {
             get
             {
@@ -172,7 +172,7 @@ namespace CYVIVEX.MRO.Classification
             return propertyIDs;
         }
 
-        public override CYVIVEX.Kernel.MetaClass Inheritance
+        public override MetaClass Inheritance
         {
             get
             {
@@ -222,7 +222,7 @@ namespace CYVIVEX.MRO.Classification
         /// Inherits from the measurement task classification but exposes no meta properties of its
         /// own, so its value properties come only through inheritance.
         /// </summary>
-        public override CYVIVEX.Kernel.MetaClass Inheritance
+        public override MetaClass Inheritance
         {
             get
             {
@@ -268,7 +268,7 @@ namespace CYVIVEX.MRO.Classification
             return propertyIDs;
         }
 
-        public override CYVIVEX.Kernel.MetaClass Inheritance
+        public override MetaClass Inheritance
         {
             get
             {
@@ -323,7 +323,7 @@ namespace CYVIVEX.MRO.Classification
         }
 
         
-        public override CYVIVEX.Kernel.MetaClass Inheritance
+        public override MetaClass Inheritance
         {
             get
             {
@@ -408,7 +408,7 @@ namespace CYVIVEX.MRO.Classification
             CodedDescription = "Workpackge Classification Object";
         }
 
-        public override CYVIVEX.Kernel.MetaClass Inheritance
+        public override MetaClass Inheritance
         {
             get
             {
@@ -475,7 +475,7 @@ namespace CYVIVEX.MRO.Classification
             AutonomousPropertyIDs = new List<Guid>() { IDS_METAPROP_GUID };
         }
 
-        public override CYVIVEX.Kernel.MetaClass Inheritance
+        public override MetaClass Inheritance
         {
             get
             {

@@ -32,7 +32,7 @@ namespace CYVIVEX.MRO.CodeSnippet
         public string Text { get; set; }
         public bool Enabled { get { return true; } }
         public System.Drawing.Image Image { get; set; }
-        public System.Nullable<System.Drawing.Color> ImageTransparentColor { get; set; }
+        public System.Drawing.Color? ImageTransparentColor { get; set; }
         /// <summary>
         /// Returns a copy, so changes to the array never reach the list; use AddItem.
         /// </summary>
