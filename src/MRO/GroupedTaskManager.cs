@@ -67,7 +67,7 @@ namespace CYVIVEX.MRO
         {
             if (task != null)
             {
-                if (e.ChangedProperties.Contains("GROUP_LIMIT"))
+                if (e.ChangedProperties.Contains(Classification.MROGroupedTaskClassification.GROUP_LIMIT_PROPERTY_NAME))
                 {
                     if (!ValidLimit(task))
                     {
@@ -76,7 +76,7 @@ namespace CYVIVEX.MRO
                     SyncLimitWithSiblings(task);
                 }
 
-                if (e.ChangedProperties.Contains("VALUE"))
+                if (e.ChangedProperties.Contains(NameUtility.VALUE))
                 {
                     List<IGroupedTask> siblings = GetSiblings(task);
                     CalcStateAndSyncWithSiblings(task, siblings);

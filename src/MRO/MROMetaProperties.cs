@@ -6,10 +6,10 @@ namespace CYVIVEX.MRO
     public class MROMetaProperties
     {
         /// <summary>
-        /// Must match the UID that the state selective list is given where lists are defined; the
+        /// The UID that the state selective list is given where lists are defined; the
         /// STATE property links to its list through this value.
         /// </summary>
-        public static Guid SLL_STATE_UID = new Guid("986BEFDE-6A88-4209-A747-A0D7E4055E12");
+        public static Guid SLL_STATE_UID = GuidUtility.MRO_SEQUENTIAL_STATE_SELLIST_UID;
 
         //#Meta
         public const string NS_SYSTEM_MRO = "System.MRO";

@@ -27,7 +27,7 @@ namespace CYVIVEX.MRO
             {
                 if (this.ValueIsNA(job as ITask))
                 {
-                    return 100.0;
+                    return PCT_FINISHED;
                 }
                 else
                 {
@@ -38,11 +38,11 @@ namespace CYVIVEX.MRO
                         // exactly 60 s still gives 0 and 61 s gives 100.
                         if (presence.TotalSeconds > GetMinPresence(job as ITask))
                         {
-                            return 100.0;
+                            return PCT_FINISHED;
                         }
                     }
 
-                    return 0.0;
+                    return PCT_NOT_STARTED;
                 }
             }
 

@@ -9,7 +9,7 @@ namespace CYVIVEX.Data.SystemDefinitions
     /// </summary>
     public class MROCommissioningInfoMetaClass : SystemDesignMetaClass
     {
-        public static System.Guid UID = System.Guid.Parse(@"B38FB9EA-89E7-4387-9749-6BBEB2EAD9CB");
+        public static System.Guid UID = GuidUtility.COMMISSIONING_INFO_UID;
 
         const string NAME = "COMMISSIONING_INFO";
         const string NAMESPACE = "System.MRO.Commissioning";

@@ -10,8 +10,8 @@ namespace CYVIVEX.Data.SystemDefinitions
     /// </summary>
     public class MROCommissioningTaskMetaClass : SystemDesignMetaClass
     {
-        public static System.Guid UID = System.Guid.Parse(@"8160403D-135E-469D-87FF-FA54ADBB4E13");
-        public static System.Guid MROCLS_MRO_COMMISSIONING_TASK_UID = System.Guid.Parse(@"00003532-9998-4AD7-8C12-2C448881805B");
+        public static System.Guid UID = GuidUtility.COMMISSIONING_TASK_UID;
+        public static System.Guid MROCLS_MRO_COMMISSIONING_TASK_UID = GuidUtility.COMMISSIONING_CHECK_CLASSIFICATION_UID;
 
         const string NAME = "COMMISSIONING_TASK";
         const string NAMESPACE = "System.MRO.Commissioning";

@@ -11,8 +11,8 @@ namespace CYVIVEX.Data.SystemDefinitions
     /// </summary>
     public class MROCommissioningWorkpackageMetaClass : SystemDesignMetaClass
     {
-        public static System.Guid UID = System.Guid.Parse(@"81A43E4D-6D29-4A79-9D91-1453B8607325");
-        public static System.Guid MROCLS_COMMISSIONINGWORKPACKAGE_UID = System.Guid.Parse(@"0000553a-b6e2-455c-a04e-2be9e9da6868");
+        public static System.Guid UID = GuidUtility.COMMISSIONING_WORKPACKAGE_UID;
+        public static System.Guid MROCLS_COMMISSIONINGWORKPACKAGE_UID = GuidUtility.COMMISSIONING_WORKPACKAGE_CLASSIFICATION_UID;
 
         const string NAME = "COMMISSIONING_WORKPACKAGE";
         const string NAMESPACE = "System.MRO.Commissioning";

@@ -10,7 +10,7 @@ namespace CYVIVEX.Data.SystemDefinitions
     /// </summary>
     public class MROJobMetaClass : SystemDesignMetaClass
     {
-        public static System.Guid UID = System.Guid.Parse(@"AB86F399-DB62-4A3F-9EF9-6EEFBF89D4F8");
+        public static System.Guid UID = GuidUtility.JOB_UID;
         const string NAME = "JOB";
         const string NAMESPACE = "System.MRO";
         const string DESCRIPTION = "MRO job objects";

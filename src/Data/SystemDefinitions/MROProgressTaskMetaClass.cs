@@ -10,8 +10,8 @@ namespace CYVIVEX.Data.SystemDefinitions
     /// </summary>
     public class MROProgressTaskMetaClass : SystemDesignMetaClass
     {
-        public static System.Guid UID = System.Guid.Parse(@"AA99745F-7294-4FFF-A2A5-27126A108FF5");
-        public static System.Guid MROCLS_MRO_PROGRESS_TASK_UID = System.Guid.Parse(@"C8A53169-BAD2-436A-AC5D-563DCF15DA61");
+        public static System.Guid UID = GuidUtility.PROGRESS_TASK_UID;
+        public static System.Guid MROCLS_MRO_PROGRESS_TASK_UID = GuidUtility.MRO_PROGRESS_TASK_CLASSIFICATION_UID;
 
         const string NAME = "PROGRESS_TASK";
         const string NAMESPACE = "System.MRO";

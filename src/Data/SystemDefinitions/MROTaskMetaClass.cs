@@ -11,8 +11,8 @@ namespace CYVIVEX.Data.SystemDefinitions
     /// </summary>
     public class MROTaskMetaClass : SystemDesignMetaClass
     {
-        public static System.Guid UID = System.Guid.Parse(@"bb85ce10-9e23-4b73-a0e7-e5e42f9d9046");
-        public static System.Guid MROCLS_MRO_TASK_UID = System.Guid.Parse(@"671aa34c-b6ca-4b64-8b87-ecaafb7b9a1c");
+        public static System.Guid UID = GuidUtility.TASK_UID;
+        public static System.Guid MROCLS_MRO_TASK_UID = GuidUtility.MRO_TASK_CLASSIFICATION_UID;
 
         const string NAME = "TASK";
         const string NAMESPACE = "System.MRO";

@@ -11,8 +11,8 @@ namespace CYVIVEX.Data.SystemDefinitions
     /// </summary>
     public class MROTaskOwnerMetaClass : SystemDesignMetaClass
     {
-        public static System.Guid UID = System.Guid.Parse(@"53CD8AAB-8C0F-43B7-94F7-3DBD5B913FA7");
-        public static System.Guid MROCLS_MRO_TASKOWNER_UID = System.Guid.Parse(@"D23567BB-F6B2-4B29-BFC4-B13A79640237");
+        public static System.Guid UID = GuidUtility.TASKOWNER_UID;
+        public static System.Guid MROCLS_MRO_TASKOWNER_UID = GuidUtility.TASK_OWNER_CLASSIFICATION_UID;
 
         const string NAME = "TASKOWNER";
         const string NAMESPACE = "System.MRO";

@@ -10,8 +10,8 @@ namespace CYVIVEX.Data.SystemDefinitions
     /// </summary>
     public class MROWorkpackageMetaClass : SystemDesignMetaClass
     {
-        public static System.Guid UID = System.Guid.Parse(@"A8E29466-1562-4F7D-A273-AB0574FE539D");
-        public static System.Guid MROCLS_MRO_WORKPACKAGE_UID = System.Guid.Parse(@"716567C4-5C79-4E67-BB9E-4F5678772C43");
+        public static System.Guid UID = GuidUtility.WORKPACKAGE_UID;
+        public static System.Guid MROCLS_MRO_WORKPACKAGE_UID = GuidUtility.MRO_WORKPACKAGE_CLASSIFICATION_UID;
 
         const string NAME = "WORKPACKAGE";
         const string NAMESPACE = "System.MRO";

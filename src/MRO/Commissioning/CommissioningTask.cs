@@ -20,13 +20,13 @@ namespace CYVIVEX.MRO.Commissioning
         {
             get
             {
-                if (TryGetPropertyValue<bool>("NOTAPPLICABLE", out bool value))
+                if (TryGetPropertyValue<bool>(NameUtility.NOTAPPLICABLE, out bool value))
                     return value;
-                throw new System.NotImplementedException("NOTAPPLICABLE");
+                throw new System.NotImplementedException(NameUtility.NOTAPPLICABLE);
             }
             set
             {
-                TrySetPropertyValue("NOTAPPLICABLE", value);
+                TrySetPropertyValue(NameUtility.NOTAPPLICABLE, value);
             }
         }
     }
