@@ -11,7 +11,7 @@ namespace CYVIVEX.MRO
     public class GroupedTaskManager : MROTaskManager
     {
 
-        #region "---------------Singleton pattern----------------"
+        #region Singleton pattern
 
         private static GroupedTaskManager m_instance = null;
 

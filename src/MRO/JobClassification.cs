@@ -23,8 +23,7 @@ namespace CYVIVEX.MRO
         }
     }	
 
-    public class ProjectClassification :
-        SystemClassification
+    public class ProjectClassification : SystemClassification
     {
         public ProjectClassification(CYVIVEXEnvironment environment) : base(GuidUtility.PROJECT_CLASSIFICATION_UID, environment)
         {
@@ -33,11 +32,11 @@ namespace CYVIVEX.MRO
             CodedDescription = "Project  Classification Object";
         }
 
-       /// <summary>
-       /// The parent classification is fixed, so a project takes its planned and actual dates from
-       /// the project information class, and any attempt to set the parent throws.
-       /// </summary>
-       public override CYVIVEX.Kernel.MetaClass Inheritance
+        /// <summary>
+        /// The parent classification is fixed, so a project takes its planned and actual dates from
+        /// the project information class, and any attempt to set the parent throws.
+        /// </summary>
+        public override CYVIVEX.Kernel.MetaClass Inheritance
         {
             get
             {
@@ -47,14 +46,13 @@ namespace CYVIVEX.MRO
             {
                 throw new NotSupportedException();
             }
-         }
-     }
+        }
+    }
 
-        public class ProjectInformationClassification:
-        SystemClassification
+    public class ProjectInformationClassification : SystemClassification
+    {
+        public ProjectInformationClassification(CYVIVEXEnvironment environment) : base(GuidUtility.PROJECTINFO_CLASSIFICATION_UID, environment)
         {
-            public ProjectInformationClassification(CYVIVEXEnvironment environment) : base(GuidUtility.PROJECTINFO_CLASSIFICATION_UID, environment)
-            {
             CodedName = "MROCLS_PROJECTINFORMATION";
             CodedNamespace = "MRO.Classification";
             CodedDescription = "Project Information Classification Object";
@@ -69,6 +67,6 @@ namespace CYVIVEX.MRO
                     MROClassificationMetaProperties.PROPERTY_UID_FINISHED,
                 });
         }
-         }
+    }
 
 }

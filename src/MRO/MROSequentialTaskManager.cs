@@ -10,7 +10,7 @@ namespace CYVIVEX.MRO
     /// </summary>
     public class MROSequentialTaskManager
     {
-        #region "---------------Singleton pattern----------------"
+        #region Singleton pattern
 
         private static MROSequentialTaskManager m_sequentialTaskManagerInstance = null;
 
