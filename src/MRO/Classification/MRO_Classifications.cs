@@ -515,13 +515,13 @@ namespace CYVIVEX.MRO.Classification
                             GuidPropertyValue value = (GuidPropertyValue)propertyValue;
                             List<Guid?> uids = new List<Guid?>();
 
-                            GroupedTaskManager gtManager = GroupedTaskManager.Instance();
-                            if (gtManager != null)
+                            GroupedTaskManager groupedTaskManager = GroupedTaskManager.Instance();
+                            if (groupedTaskManager != null)
                             {
-                                foreach (var task in gtManager.GetSiblings(groupedTask))
+                                foreach (var task in groupedTaskManager.GetSiblings(groupedTask))
                                 {
-                                    // The manager also returns the task itself among the siblings,
-                                    // so it is excluded here.
+                                    // GetSiblings already leaves the task itself out; this check
+                                    // keeps it out whatever the manager returns.
                                     if (task.UID != groupedTask.UID)
                                     {
                                         if (uids.Contains(task.UID) == false)
